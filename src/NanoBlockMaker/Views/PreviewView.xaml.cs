@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+using NanoBlockMaker.ViewModels;
+
+namespace NanoBlockMaker.Views {
+	/// <summary>
+	/// PreviewView.xaml の相互作用ロジック
+	/// </summary>
+	public partial class PreviewView : UserControl {
+		public PreviewView()
+		{
+			// Set first so XAML bindings resolve against this view model immediately.
+			DataContext = new PreviewViewViewModel();
+			InitializeComponent();
+		}
+	}
+}
