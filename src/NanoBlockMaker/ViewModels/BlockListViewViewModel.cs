@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using NanoBlockMaker.Model;
-using Z.Windows.EventTrigger;
 using NorriLia.ViewModel;
 
 namespace NanoBlockMaker.ViewModels

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using NorriLia.Extentions;
 using NorriLia.ViewModel;
 using System.Collections.ObjectModel;
 using System.Windows.Media;

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Media;
 using NanoBlockMaker.Model;
-using NanoBlockMaker.Properties;
 using NanoBlockMaker.Windows;
 using NorriLia.Modules;
 using NorriLia.ViewModel;

@@ -151,7 +151,24 @@ namespace NorriLia.ViewModel
             NotifyPropertyChanged(propertyName);
         }
 
-        protected T Get<T>(string propertyName)
+        /// <summary>
+        /// Stores the value under the calling property's name.
+        /// </summary>
+        protected void Set<T>(T value, [CallerMemberName] string propertyName = null)
+        {
+            Set(propertyName, (object)value);
+        }
+
+        /// <summary>
+        /// Keeps Set("Name", text) on the named form: without it, the form above fits a string
+        /// value better and would take the name as the value.
+        /// </summary>
+        protected void Set(string propertyName, string value)
+        {
+            Set(propertyName, (object)value);
+        }
+
+        protected T Get<T>([CallerMemberName] string propertyName = null)
         {
             // A missing key or a null value gives default(T), so value-type properties read as 0
             // or false before they are first set.

@@ -1,0 +1,12 @@
+namespace NanoBlockMaker.DataModel
+{
+    /// <summary>
+    /// Brick shapes, saved and loaded by name.
+    /// </summary>
+    public enum NanoBlockTypes
+    {
+        Normal,
+        Circle,
+        Harf,
+    }
+}
