@@ -77,7 +77,10 @@ namespace NanoBlockMaker.ViewModels
 
         private void OnFromLayerChanged()
         {
+            var sh = MainWindowViewModel.Instance;
             this.LowerImage = this.Layer.GetLowerImage(this.FromLower, false);
+            this.LowerImageLeft = sh.X;
+            this.LowerImageTop = sh.Y;
         }
 
         private void OnLayerChanged(string name, object oldValue, object newValue)
