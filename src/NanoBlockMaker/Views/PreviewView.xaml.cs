@@ -11,6 +11,8 @@ namespace NanoBlockMaker.Views {
 			// Set first so XAML bindings resolve against this view model immediately.
 			DataContext = new PreviewViewViewModel();
 			InitializeComponent();
+			// Closing the main window ends the program; a render still running is stopped then.
+			Dispatcher.ShutdownStarted += (sender, e) => ((PreviewViewViewModel)DataContext).Uninitialize();
 		}
 	}
 }
