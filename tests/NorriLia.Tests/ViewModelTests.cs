@@ -87,6 +87,22 @@ namespace NorriLia.Tests
         }
 
         [Fact]
+        public void EdgeSettersKeepTheRectangleConsistent()
+        {
+            var item = new Item();
+            item.SetSize(2, 3, 4, 5);
+
+            item.X = 5;
+            Assert.Equal(new[] { 5, 4, 9 }, new[] { item.Left, item.Width, item.Right });
+            item.Left = 1;
+            Assert.Equal(new[] { 1, 8, 9 }, new[] { item.X, item.Width, item.Right });
+            item.Right = 4;
+            Assert.Equal(new[] { 1, 3, 4 }, new[] { item.Left, item.Width, item.Right });
+            item.Y = 0;
+            Assert.Equal(new[] { 0, 5, 5 }, new[] { item.Top, item.Height, item.Bottom });
+        }
+
+        [Fact]
         public void TypedCommandConvertsItsParameter()
         {
             var received = 0;
