@@ -23,6 +23,9 @@ namespace NanoBlockMaker
         //プリントダイアログコントロール
         private PrintDialog _Dialog;
 
+        //プレビュー作成の世代、古い作成スレッドを無視するために使う
+        private int _Generation;
+
         #endregion
 
         #region イベントハンドラ
@@ -144,7 +147,9 @@ namespace NanoBlockMaker
                 PropertyChanged(this, new PropertyChangedEventArgs("CanPrint"));
 
             // Layers are grouped on a worker thread. Each change to the bound collection goes
-            // through the dispatcher because the view is bound to it.
+            // through the dispatcher because the view is bound to it; a thread whose generation is
+            // no longer current changes nothing.
+            int generation = ++_Generation;
             new Thread(new ThreadStart(() =>
             {
                 // Walks the layers from last to first and skips empty ones, so pages list layers
@@ -156,6 +161,8 @@ namespace NanoBlockMaker
                     {
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {   
+                            if (generation != _Generation)
+                                return;
                             //描画データを生成
                             //新しい描画対象が無ければ追加
                             if (Layers.Count == 0 || Layers[Layers.Count - 1].Count >= PrintColumns * PrintRows)
@@ -172,9 +179,14 @@ namespace NanoBlockMaker
                 }
 
                 //印刷可能にする
-                CanPrint = true;
-                if (PropertyChanged != null)
-                    PropertyChanged(this, new PropertyChangedEventArgs("CanPrint"));
+                Application.Current.Dispatcher.Invoke(new Action(() =>
+                {
+                    if (generation != _Generation)
+                        return;
+                    CanPrint = true;
+                    if (PropertyChanged != null)
+                        PropertyChanged(this, new PropertyChangedEventArgs("CanPrint"));
+                }));
 
             })).Start();
         }

@@ -81,7 +81,7 @@ namespace NanoBlockMaker.ViewModels
                 {
                     Items.Insert(0, new LayerViewModel());
                 }
-                if (index == Items.Count - 1)
+                if (Items.IndexOf(SelectedItem) == Items.Count - 1)
                 {
                     Items.Add(new LayerViewModel());
                 }

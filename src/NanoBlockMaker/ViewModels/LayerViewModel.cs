@@ -96,9 +96,9 @@ namespace NanoBlockMaker.ViewModels
         /// </summary>
         public bool Operate(LayerOperation operation)
         {
-            // The whole model is capped at 100 blocks; an operation that would exceed it is
-            // refused before anything changes.
-            if (operation.Addings != null && MainWindowViewModel.Instance.TotalCount + operation.Addings.Count > 100) { return false; }
+            // The whole model is capped at 100 blocks; an operation whose additions less its
+            // removals would exceed it is refused before anything changes.
+            if (operation.Addings != null && MainWindowViewModel.Instance.TotalCount + operation.Addings.Count - (operation.Removeings != null ? operation.Removeings.Count : 0) > 100) { return false; }
             if (operation.Removeings != null)
             {
                 // Every removal is validated before any is applied, so a bad operation leaves the

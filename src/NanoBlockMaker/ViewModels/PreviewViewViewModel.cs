@@ -84,29 +84,31 @@ namespace NanoBlockMaker.ViewModels
         }
         void Execute_Draw()
         {
-            // Only one render runs at a time; a newer request aborts the older thread so its stale
-            // result never reaches FullImage.
+            // Only one render runs at a time; a newer request aborts the older thread and waits
+            // for it to end, so its stale result never reaches FullImage.
             if (_OldThread != null && _OldThread.IsAlive)
             {
                 _OldThread.Abort();
+                _OldThread.Join();
             }
             FullImageProgress = 0;
             _Updated = true;
+            // Block lists, bounds and turn are copied here on the UI thread, so the worker uses
+            // snapshots rather than values the UI thread may change while it runs.
+            int mode = _Mode;
+            var layers = new List<List<BlockViewModel>>();
+            foreach (LayerViewModel layer in MainWindowViewModel.Instance.Layers)
+            {
+                layers.Add(new List<BlockViewModel>(layer.Blocks));
+            }
+
+            int deltaX = -MainWindowViewModel.Instance.X;
+            int deltaY = -MainWindowViewModel.Instance.Y;
+            // Odd modes are quarter turns, so the grid's width and height swap.
+            int width = mode % 2 == 0 ? MainWindowViewModel.Instance.Width : MainWindowViewModel.Instance.Height;
+            int height = mode % 2 == 0 ? MainWindowViewModel.Instance.Height : MainWindowViewModel.Instance.Width;
             _OldThread = new Thread(() =>
                 {
-                    // Block lists are copied first so the worker iterates snapshots rather than
-                    // collections the UI thread may change.
-                    var layers = new List<List<BlockViewModel>>();
-                    foreach (LayerViewModel layer in MainWindowViewModel.Instance.Layers)
-                    {
-                        layers.Add(new List<BlockViewModel>(layer.Blocks));
-                    }
-
-                    int deltaX = -MainWindowViewModel.Instance.X;
-                    int deltaY = -MainWindowViewModel.Instance.Y;
-                    // Odd modes are quarter turns, so the grid's width and height swap.
-                    int width = _Mode % 2 == 0 ? MainWindowViewModel.Instance.Width : MainWindowViewModel.Instance.Height;
-                    int height = _Mode % 2 == 0 ? MainWindowViewModel.Instance.Height : MainWindowViewModel.Instance.Width;
                     // Each cell occupies QuaterWidth horizontally along both axes, so the picture
                     // is (width + height) cells wide; each layer adds QuaterHeight of vertical
                     // lift.
@@ -130,7 +132,7 @@ namespace NanoBlockMaker.ViewModels
                             {
                                 for (int y = 0; y < bl.Height; y++)
                                 {
-                                    switch (_Mode)
+                                    switch (mode)
                                     {
                                         case 0:
                                             area[x + bl.X + deltaX, y + bl.Y + deltaY]
@@ -197,6 +199,7 @@ namespace NanoBlockMaker.ViewModels
         /// </summary>
         public void Uninitialize()
         {
+            MainWindowViewModel.Instance.OnBlocksChanged -= OnBlocksChanged;
             if (_OldThread != null && _OldThread.IsAlive)
             {
                 _OldThread.Abort();
