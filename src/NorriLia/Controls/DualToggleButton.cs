@@ -82,10 +82,11 @@ namespace NorriLia.Controls
 
             var pos = e.GetPosition(this);
 
-            // Only a release to the left of and above the far edges checks the side, and clicking
-            // never clears it.
-            if (pos.X < ActualWidth)
-                if (e.GetPosition(this).Y < ActualHeight)
+            // Only a release inside the control checks the side, and clicking never clears it. A
+            // release outside leaves the pressed look for the normal one.
+            VisualStateManager.GoToState(this, "Normal", true);
+            if (0 <= pos.X && pos.X < ActualWidth)
+                if (0 <= pos.Y && e.GetPosition(this).Y < ActualHeight)
                 {
                     LeftChecked = true;
                     VisualStateManager.GoToState(this, "MouseOver", true);
@@ -108,8 +109,9 @@ namespace NorriLia.Controls
             var pos = e.GetPosition(this);
 
             // The same bounds rule as for the left button applies to the right check.
-            if (pos.X < ActualWidth)
-                if (e.GetPosition(this).Y < ActualHeight)
+            VisualStateManager.GoToState(this, "Normal", true);
+            if (0 <= pos.X && pos.X < ActualWidth)
+                if (0 <= pos.Y && e.GetPosition(this).Y < ActualHeight)
                 {
                     RightChecked = true;
                     VisualStateManager.GoToState(this, "MouseOver", true);

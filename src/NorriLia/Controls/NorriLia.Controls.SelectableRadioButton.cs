@@ -31,8 +31,8 @@ namespace NorriLia.Controls
 
         void SelectableRadioButton_Unloaded(object sender, RoutedEventArgs e)
         {
-            // free these back up if this is disposed somehow!
-            Unloaded -= new RoutedEventHandler(SelectableRadioButton_Unloaded);
+            // attach again on the next load, so a button that is shown again keeps working
+            Loaded += new RoutedEventHandler(SelectableRadioButton_Loaded);
 
             // detach events
             Checked -= new RoutedEventHandler(SelectableRadioButton_Checked);

@@ -268,7 +268,7 @@ namespace NorriLia.Controls
 
         void _Thumb_ScrollX_MouseMove(object sender, MouseEventArgs e)
         {
-            if (_DownPositionX == null)
+            if (_DownPositionX == null || !_Thumb_ScrollX.IsMouseCaptured)
                 return;
 
             var width = _Canvas_Content.ActualWidth;
@@ -311,7 +311,7 @@ namespace NorriLia.Controls
 
         void _Thumb_ScrollY_MouseMove(object sender, MouseEventArgs e)
         {
-            if (_DownPositionY == null)
+            if (_DownPositionY == null || !_Thumb_ScrollY.IsMouseCaptured)
                 return;
 
             var height = _Canvas_Content.ActualHeight;
@@ -591,7 +591,9 @@ namespace NorriLia.Controls
         void _Canvas_Content_MouseDown(object sender, RoutedEventArgs e)
         {
             // Subscribed before CaptureMouse so the capture handler sees the capture this call
-            // creates.
+            // creates. Unsubscribed first, since a press while the capture is held raises no
+            // capture event and leaves the handler subscribed.
+            _Canvas_Content.GotMouseCapture -= this._Canvas_Content_GotMouseCapture;
             _Canvas_Content.GotMouseCapture += this._Canvas_Content_GotMouseCapture;
             _Canvas_Content.CaptureMouse();
         }

@@ -12,7 +12,11 @@ namespace NorriLia.Converters
         public object Convert(object value, Type targetType, object parameter,
        System.Globalization.CultureInfo culture)
         {
-            if (typeof(Boolean).Equals(value.GetType()))
+            if (value == null)
+            {
+                return Visibility.Collapsed;
+            }
+            else if (typeof(Boolean).Equals(value.GetType()))
             {
                 return ((Boolean)value) ? Visibility.Visible : Visibility.Collapsed;
             }
