@@ -82,8 +82,8 @@ namespace NorriLia.Controls
 
             var pos = e.GetPosition(this);
 
-            // Only a release inside the control checks the side, and clicking never clears it. A
-            // release outside leaves the pressed look for the normal one.
+            // Only a release inside the control checks the side, and clicking never clears it. Any
+            // release ends the pressed look.
             VisualStateManager.GoToState(this, "Normal", true);
             if (0 <= pos.X && pos.X < ActualWidth)
                 if (0 <= pos.Y && e.GetPosition(this).Y < ActualHeight)
