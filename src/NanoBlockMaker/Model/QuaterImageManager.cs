@@ -39,9 +39,9 @@ namespace NanoBlockMaker.Model
                 }
             }
 
-            var item_ = new ImageManagerItem(data);
-            _Images.Add(item_);
-            return item_;
+            var created = new ImageManagerItem(data);
+            _Images.Add(created);
+            return created;
         }
 
         class ImageManagerItem

@@ -59,7 +59,7 @@ namespace NanoBlockMaker.ViewModels
             this.AddEvent("OffsetX", OnGridPositionChanged);
             this.AddEvent("OffsetY", OnGridPositionChanged);
             this.AddEvent("Position", OnPositionChanged);
-            this.AddEvent("FromLower", OnFromLayerChanged);
+            this.AddEvent("FromLower", OnFromLowerChanged);
 
             this.Command_Left = new DelegateCommand(Execute_Left);
             this.Command_LeftDrag = new DelegateCommand(Execute_LeftDrag);
@@ -75,7 +75,7 @@ namespace NanoBlockMaker.ViewModels
             Command_RightDrag = null;
         }
 
-        private void OnFromLayerChanged()
+        private void OnFromLowerChanged()
         {
             var sh = MainWindowViewModel.Instance;
             this.LowerImage = this.Layer.GetLowerImage(this.FromLower, false);

@@ -459,9 +459,9 @@ namespace NorriLia.Controls
 
             var position = height - OffsetY;
             var offsetY = position * scrollHeight / sumHeight;
-            var thumbKneight = contentHeight * scrollHeight / sumHeight;
+            var thumbHeight = contentHeight * scrollHeight / sumHeight;
 
-            return new Tuple<double, double>(offsetY, thumbKneight);
+            return new Tuple<double, double>(offsetY, thumbHeight);
         }
 
         /// <summary>
@@ -512,10 +512,10 @@ namespace NorriLia.Controls
 
         public ICommand LeftDragCommand
         {
-            get { return GetValue(LeftDargCommandProperty) as ICommand; }
-            set { SetValue(LeftDargCommandProperty, value); }
+            get { return GetValue(LeftDragCommandProperty) as ICommand; }
+            set { SetValue(LeftDragCommandProperty, value); }
         }
-        public static readonly DependencyProperty LeftDargCommandProperty = DependencyProperty.Register("LeftDragCommand", typeof(ICommand), typeof(OverScrollViewer));
+        public static readonly DependencyProperty LeftDragCommandProperty = DependencyProperty.Register("LeftDragCommand", typeof(ICommand), typeof(OverScrollViewer));
 
         public ICommand RightCommand
         {

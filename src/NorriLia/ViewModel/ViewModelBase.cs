@@ -14,7 +14,7 @@ namespace NorriLia.ViewModel
     {
         public event PropertyChangedEventHandler PropertyChanged;
         public Dictionary<string, object> _Fields = new Dictionary<string, object>();
-        private Dictionary<string, Action> _ChengedEvents = new Dictionary<string, Action>();
+        private Dictionary<string, Action> _ChangedEvents = new Dictionary<string, Action>();
         /// <summary>
         /// Key is the source view model; inner key is the source property name; the value holds the
         /// local target name and an optional callback.
@@ -39,28 +39,28 @@ namespace NorriLia.ViewModel
             }
             _Fields.Clear();
             _Bindings.Clear();
-            _ChengedEvents.Clear();
+            _ChangedEvents.Clear();
         }
 
         /// <summary>
         /// Re-binding the same path replaces the earlier target. The handler is attached to vm only
         /// once, and the current value is copied immediately.
         /// </summary>
-        protected void Bind(ViewModelBase vm, string path, string targrt, Action<string, object, object> action)
+        protected void Bind(ViewModelBase vm, string path, string target, Action<string, object, object> action)
         {
             if (!_Bindings.ContainsKey(vm))
             {
                 vm.PropertyChanged += viewModel_PropertyChanged;
                 _Bindings.Add(vm, new Dictionary<string, Tuple<string, Action<string, object, object>>>());
-                _Bindings[vm].Add(path, new Tuple<string, Action<string, object, object>>(targrt, action));
+                _Bindings[vm].Add(path, new Tuple<string, Action<string, object, object>>(target, action));
             }
             else if (!_Bindings[vm].ContainsKey(path))
             {
-                _Bindings[vm].Add(path, new Tuple<string, Action<string, object, object>>(targrt, action));
+                _Bindings[vm].Add(path, new Tuple<string, Action<string, object, object>>(target, action));
             }
             else
             {
-                _Bindings[vm][path] = new Tuple<string, Action<string, object, object>>(targrt, action);
+                _Bindings[vm][path] = new Tuple<string, Action<string, object, object>>(target, action);
             }
             viewModel_PropertyChanged(vm, new PropertyChangedEventArgs(path));
         }
@@ -101,14 +101,14 @@ namespace NorriLia.ViewModel
 
         protected void AddEvent(string propertyName, Action action)
         {
-            _ChengedEvents.Add(propertyName, action);
+            _ChangedEvents.Add(propertyName, action);
         }
 
         void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (_ChengedEvents.ContainsKey(e.PropertyName) && _ChengedEvents[e.PropertyName] != null)
+            if (_ChangedEvents.ContainsKey(e.PropertyName) && _ChangedEvents[e.PropertyName] != null)
             {
-                _ChengedEvents[e.PropertyName]();
+                _ChangedEvents[e.PropertyName]();
             }
 
             // Writes a local change back to every source property bound to it. Set's equality
